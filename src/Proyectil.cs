@@ -17,6 +17,7 @@ public class Proyectil : MonoBehaviour
     {
         r = GetComponent<Rigidbody2D>();
         c = GameObject.FindGameObjectWithTag("Player").GetComponent<CharacterController1>();
+        StartCoroutine(life());
 
         if(c.mirror ==false)
         { 
