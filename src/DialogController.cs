@@ -53,7 +53,7 @@ public class DialogController : MonoBehaviour
         currentDialog.gameObject.SetActive(dialogState);
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (currentDialog.isActiveAndEnabled)
         {
@@ -66,9 +66,10 @@ public class DialogController : MonoBehaviour
     {
         
 
-        // Space skips to the next line only while no line is being typed.
-        if (Input.GetKeyDown(KeyCode.Space) && state == false)
+        // Space skips to the next line while one is being typed or shown.
+        if (Input.GetKeyDown(KeyCode.Space) && state == true)
         {
+            StopAllCoroutines();
 
             state = false;
             currentDialog.pos = currentDialog.pos + 1;

@@ -17,7 +17,7 @@ namespace UnityEngine
         static int frame;
         internal static string pending;
         internal static List<GameObject> doomed = new();
-        static List<(MonoBehaviour by, IEnumerator it, float at)> routines = new();
+        internal static List<(MonoBehaviour by, IEnumerator it, float at)> routines = new();
 
         public static float time => frame * 0.02f;
 

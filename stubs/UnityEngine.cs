@@ -99,6 +99,7 @@ namespace UnityEngine
         internal bool started;
         public bool isActiveAndEnabled => gameObject.activeInHierarchy;
         public void StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
+        public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.by == this);
     }
 
     public class Transform : Component

@@ -91,13 +91,14 @@ public class GameTests
     public void DialogZone()
     {
         Play("RockLevel");
-        Assert.EndsWith("dialog=\"Rocks\"", Run("d 60"));
+        Assert.EndsWith("dialog=\"Rocks \"", Run("d 60"));
         Assert.Equal(4.1f, At.x, 2);
         Assert.Null(GameObject.FindGameObjectWithTag("dialog"));
-        Assert.EndsWith("dialog=\"Rocks ahe\"", Run("12"));
+        Assert.EndsWith("dialog=\"Rocks ahea\"", Run("12"));
         Assert.EndsWith("dialog=\"Rocks ahead.\"", Run("100"));
-        Assert.Contains("dialog=\"Jump", Run("30"));
-        Assert.EndsWith("dialog=hidden", Run("150"));
+        Assert.Contains("dialog=\"J", Run("space 5"));
+        Assert.EndsWith("dialog=\"Jump the spikes!\"", Run("50"));
+        Assert.EndsWith("dialog=hidden", Run("100"));
         Run("d 11");
         Assert.Equal(5.1f, At.x, 2);
     }
