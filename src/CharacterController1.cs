@@ -14,7 +14,7 @@ public class CharacterController1 : MonoBehaviour
     public float moveSpeed;
     public float jumpSpeed;
     int jumpNumber;
-    bool isJump;
+    bool isGrounded;
 
     public LayerMask collisionLayer;
     public GameObject collisionPoint;
@@ -50,7 +50,7 @@ public class CharacterController1 : MonoBehaviour
 
         // Grounded when any collider on collisionLayer overlaps the circle of this radius at
         // collisionPoint.
-        isJump = Physics2D.OverlapCircle(collisionPoint.transform.position, radius, collisionLayer);
+        isGrounded = Physics2D.OverlapCircle(collisionPoint.transform.position, radius, collisionLayer);
 
         // Camera eases toward a point 4 units right and 2.5 up of the player, at z -10 so it stays
         // in front of the 2D scene.
@@ -110,7 +110,7 @@ public class CharacterController1 : MonoBehaviour
             }
 
 
-            if (isJump == true)
+            if (isGrounded == true)
             {
                 jumpNumber = 0;
             }
