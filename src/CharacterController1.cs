@@ -27,8 +27,8 @@ public class CharacterController1 : MonoBehaviour
     float y;
     public bool mirror;
 
-    bool x1;
-    bool x2;
+    bool left;
+    bool right;
     bool jmp;
     bool fire;
 
@@ -75,13 +75,13 @@ public class CharacterController1 : MonoBehaviour
 
         if (DialogController.dialogState == false)
         {
-            if (Input.GetKey("a") || x1 == true)
+            if (Input.GetKey("a") || left == true)
             {
                 x = moveSpeed * -1;
                 mirror = true;
 
             }
-            else if (Input.GetKey("d") || x2 == true)
+            else if (Input.GetKey("d") || right == true)
             {
 
                 x = moveSpeed;
@@ -132,9 +132,9 @@ public class CharacterController1 : MonoBehaviour
     /// <summary>
     /// Button flags persist until set again, so a held button keeps acting every frame.
     /// </summary>
-    public void touchInput(bool x1, bool x2, bool jmp, bool fire) {
-        this.x1 = x1;
-        this.x2 = x2;
+    public void touchInput(bool left, bool right, bool jmp, bool fire) {
+        this.left = left;
+        this.right = right;
         this.jmp = jmp;
         this.fire = fire;        
 
@@ -145,11 +145,11 @@ public class CharacterController1 : MonoBehaviour
 
         if (a == true)
         {
-            x1 = true;
+            left = true;
         }
         else
         {
-            x1 = false;
+            left = false;
         }
     }
 
@@ -158,11 +158,11 @@ public class CharacterController1 : MonoBehaviour
 
         if (a == true)
         {
-            x2 = true;
+            right = true;
         }
         else
         {
-            x2 = false;
+            right = false;
         }
     }
 
